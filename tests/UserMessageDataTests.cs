@@ -21,6 +21,17 @@ namespace Utils.Tests
         }
 
         [Fact]
+        public void UserCopyKeepsFullNameAndLastTick()
+        {
+            var user = new UserData { UserName = "anna", SID = "S-1", FullName = "Anna A.", LastTickTime = new DateTime(2020, 1, 2) };
+            var copy = new UserData(user);
+
+            Assert.Equal(user, copy);
+            Assert.Equal("Anna A.", copy.FullName);
+            Assert.Equal(new DateTime(2020, 1, 2), copy.LastTickTime);
+        }
+
+        [Fact]
         public void MessagesCompareIssuerReceiverAndMachine()
         {
             var first = new MessageData { Message = "hi" };
@@ -41,6 +52,13 @@ namespace Utils.Tests
 
             second.ReceiverSystem = new MachineData { SysGUID = "H" };
             Assert.False(first.Equals(second));
+        }
+
+        [Fact]
+        public void EqualMessagesLandOnceInAHashSet()
+        {
+            var set = new HashSet<MessageData> { new MessageData { Message = "hi" }, new MessageData { Message = "hi" } };
+            Assert.Single(set);
         }
     }
 }

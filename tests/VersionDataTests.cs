@@ -13,7 +13,7 @@ namespace Utils.Tests
             VersionData v123 = VersionData.FromString("1.2.3");
             VersionData v120 = VersionData.FromString("1.2");
             VersionData v200 = VersionData.FromString("2.0.0");
-            VersionData same = VersionData.FromString("1:2:3");
+            VersionData same = VersionData.FromString("1, 2, 3");
 
             Assert.Equal("1.2.3", v123.ToString());
             Assert.True(v123 == same);
@@ -35,9 +35,9 @@ namespace Utils.Tests
         [Fact]
         public void ComparatorSortsVersionStrings()
         {
-            var versions = new List<string> { "1.10.0", "1.9.2", "0.9" };
+            var versions = new List<string> { "1, 10, 0", "1.10.1", "1.9.2", "0.9" };
             versions.Sort(new CVersionNumberComparator());
-            Assert.Equal(new[] { "0.9", "1.9.2", "1.10.0" }, versions);
+            Assert.Equal(new[] { "0.9", "1.9.2", "1, 10, 0", "1.10.1" }, versions);
         }
     }
 }

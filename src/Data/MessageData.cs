@@ -115,7 +115,7 @@ namespace Utils.Data
                 nHashCode += m_udReceiver.GetHashCode();
             if (m_mdReceiverSys != null)
                 nHashCode += m_mdReceiverSys.GetHashCode();
-            return nHashCode + base.GetHashCode();
+            return nHashCode;
         }
     }
 }

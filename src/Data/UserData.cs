@@ -91,7 +91,7 @@ namespace Utils.Data
         }
 
         /// <summary>
-        /// Copies every field except FullName and LastTickTime, which stay at their defaults.
+        /// Copies every field.
         /// BlockedProcs shares the same array instance rather than a copy. A null argument throws.
         /// </summary>
         public UserData(UserData data)
@@ -104,6 +104,8 @@ namespace Utils.Data
             m_bAlive = data.IsAlive;
             m_bExiting = data.IsExiting;
             m_lDatabaseId = data.ID;
+            m_strUserFullName = data.FullName;
+            m_daLastTick = data.LastTickTime;
             this.BlockedProcs = data.BlockedProcs;
         }
 

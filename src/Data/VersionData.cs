@@ -152,13 +152,13 @@ namespace Utils.Data
 
 		/// <summary>
 		/// A null strVersion throws. A part that is missing, not a number or outside the int range
-		/// stays 0, and parts after the third are ignored. Adjacent separators leave empty parts,
-		/// so "1, 2" parses as 1.0.2.
+		/// stays 0, and parts after the third are ignored. Empty parts between adjacent separators
+		/// are skipped, so "1, 2, 3" parses as 1.2.3.
 		/// </summary>
 		public static VersionData FromString(string strVersion)
 		{
 			char[] aSeparators = new char[] { ' ', ',', '.', ':','\t' };
-			string[] strParsedVersion = strVersion.Split(aSeparators);
+			string[] strParsedVersion = strVersion.Split(aSeparators, StringSplitOptions.RemoveEmptyEntries);
 
 			if (strParsedVersion == null || strParsedVersion.Length <= 0)
 				return null;
