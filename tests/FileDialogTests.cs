@@ -10,7 +10,8 @@ namespace Utils.Tests
 {
     /// <summary>
     /// Shows the dialogs under Xvfb and answers them with xdotool, as a user would. One class, so
-    /// that no two dialogs are open at once.
+    /// that no two dialogs are open at once. The dialogs start in the temporary folder, which stays:
+    /// Mono remembers the last folder, and its dialog takes no typed path in one that is gone.
     /// </summary>
     public class FileDialogTests
     {
@@ -47,25 +48,17 @@ namespace Utils.Tests
             return shown.Result;
         }
 
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void OpenGivesTheTypedPathOfAnExistingFile()
         {
-            string folder = NewFolder();
-            string file = Path.Combine(folder, "pick.txt");
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
             File.WriteAllText(file, "x");
-            var dlg = new CFileOpenDlgThreadApartmentSafe { Title = "Utils open test", Filter = "Text files|*.txt|All files|*.*", InitialDirectory = folder };
+            var dlg = new CFileOpenDlgThreadApartmentSafe { Title = "Utils open test", Filter = "Text files|*.txt|All files|*.*", InitialDirectory = Path.GetTempPath() };
 
             Assert.Equal(DialogResult.OK, ShowAndAnswer(dlg, file, "Return"));
             Assert.Equal(file, dlg.FilePath);
             Assert.True(dlg.DialogSuccess);
-            Directory.Delete(folder, true);
+            File.Delete(file);
         }
 
         [Fact]
@@ -80,12 +73,11 @@ namespace Utils.Tests
         [Fact]
         public void SaveGivesTheFullPathOfANewName()
         {
-            string folder = NewFolder();
-            var dlg = new CFileSaveDlgThreadApartmentSafe { Title = "Utils save test", InitialDirectory = folder };
+            string name = Path.GetRandomFileName() + ".txt";
+            var dlg = new CFileSaveDlgThreadApartmentSafe { Title = "Utils save test", InitialDirectory = Path.GetTempPath() };
 
-            Assert.Equal(DialogResult.OK, ShowAndAnswer(dlg, "new.txt", "Return"));
-            Assert.Equal(Path.Combine(folder, "new.txt"), dlg.FilePath);
-            Directory.Delete(folder, true);
+            Assert.Equal(DialogResult.OK, ShowAndAnswer(dlg, name, "Return"));
+            Assert.Equal(Path.Combine(Path.GetTempPath(), name), dlg.FilePath);
         }
     }
 }
