@@ -15,6 +15,7 @@ namespace Utils.Tests
             Assert.True(collection.Remove(3));
             Assert.Equal(new[] { 1, 2, 4 }, collection.OrderBy(i => i));
             Assert.False(collection.Remove(9));
+            Assert.Equal(new[] { 1, 2, 4 }, collection.OrderBy(i => i));
         }
 
         [Fact]

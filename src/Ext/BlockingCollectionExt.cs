@@ -23,7 +23,11 @@ namespace Utils.Ext
                 {
                     taken = self.TryTake(out item);
                     if (!taken)
-                        return false; //We got to the end without finding
+                    {
+                        //We got to the end without finding: restore the items we took out
+                        Parallel.ForEach(movedItems, t => self.Add(t));
+                        return false;
+                    }
                     if (!item.Equals(itemToRemove))
                     {
                         //We ignore the item we want removed, but record the others to be restored
