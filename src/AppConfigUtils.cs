@@ -160,8 +160,11 @@ namespace Utils
                 // Modified mode writes only changed properties. The true argument saves even when
                 // nothing is marked modified.
                 config.Save(ConfigurationSaveMode.Modified, true);
-                // Drops the cached section so the next read in this process loads the saved file.
-                ConfigurationManager.RefreshSection("applicationsettings");
+                // Drops the cached sections so the next read in this process loads the saved file.
+                var appSettingsGroup = config.GetSectionGroup("applicationSettings");
+                if (appSettingsGroup != null)
+                    foreach (ConfigurationSection section in appSettingsGroup.Sections)
+                        ConfigurationManager.RefreshSection(section.SectionInformation.SectionName);
                 return true;
             }
             catch (Exception exp)
@@ -272,8 +275,8 @@ namespace Utils
 
         /// <summary>
         /// strSection may name a section, a group, or both, and each lookup that throws counts as
-        /// not found. The file is saved only when some section changed state. Exceptions end the
-        /// call without a result, so callers cannot tell success from failure.
+        /// not found. The file is saved only when some section changed state. Other exceptions,
+        /// from opening, protecting or saving, reach the caller.
         /// </summary>
         private static void ToggleConnectionStringProtection(string pathName, string strSection, bool protect)
         {
@@ -348,8 +351,8 @@ namespace Utils
                     {
                         foreach (ConfigurationSection s in section_group.Sections)
                         {
-                            // client_section keeps the last ClientSettingsSection visited, and
-                            // that one gets ForceSave below.
+                            // client_section holds the last section visited, null when it is not
+                            // a ClientSettingsSection; a non-null one gets ForceSave below.
                             client_section = s as ClientSettingsSection;
 
                             if (client_section == null)
@@ -381,7 +384,7 @@ namespace Utils
                         }
 
                         // Force save if any child sections are changed
-                        if (bChanged)
+                        if (bChanged && client_section != null)
                             client_section.SectionInformation.ForceSave = true;
                     }
 
@@ -396,6 +399,7 @@ namespace Utils
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
