@@ -73,6 +73,8 @@ namespace Utils.Dlg
                 // after Join, which makes the writes visible.
                 dlgRes = openFileDialog1.ShowDialog(form);
                 if (dlgRes == DialogResult.OK) FilePath = openFileDialog1.FileName;
+                openFileDialog1.Dispose();
+                form.Dispose();
             });
 
             // run and wait for the thread to finish

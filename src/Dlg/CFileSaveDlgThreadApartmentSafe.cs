@@ -43,6 +43,8 @@ namespace Utils.Dlg
                 dlgRes = saveFileDialog1.ShowDialog(form);
                 // Only OK replaces FilePath; on Cancel the preset name stays.
                 if (dlgRes == DialogResult.OK) FilePath = saveFileDialog1.FileName;
+                saveFileDialog1.Dispose();
+                form.Dispose();
             });
 
             // run and wait for the thread to finish
