@@ -23,21 +23,17 @@ namespace Utils.Ext
                 {
                     taken = self.TryTake(out item);
                     if (!taken)
-                    {
-                        //We got to the end without finding: restore the items we took out
-                        Parallel.ForEach(movedItems, t => self.Add(t));
-                        return false;
-                    }
+                        break; //We got to the end without finding
                     if (!item.Equals(itemToRemove))
                     {
                         //We ignore the item we want removed, but record the others to be restored
                         movedItems.Add(item);
                     }
                 } while (!item.Equals(itemToRemove));
-                //Restore the items we took out. We don't restore the target item since we want it removed.
+                //Restore the items we took out, also when none matched. We don't restore the target item since we want it removed.
                 Parallel.ForEach(movedItems, t => self.Add(t));
             }
-            return true;
+            return taken;
         }
 
         /// <summary>
