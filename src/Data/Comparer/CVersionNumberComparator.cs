@@ -14,15 +14,13 @@ namespace Utils.Data.Comparer
         /// </summary>
         public int Compare(string x, string y)
         {
-            string xArr = x;
-            string yArr = y;
-            if (xArr == null || yArr == null)
+            if (x == null || y == null)
             {
                 return 0;
             }
 
-            VersionData verxData = VersionData.FromString(xArr);
-            VersionData veryData = VersionData.FromString(yArr);
+            VersionData verxData = VersionData.FromString(x);
+            VersionData veryData = VersionData.FromString(y);
 
             if (verxData == null || veryData == null)
             {
