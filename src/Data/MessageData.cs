@@ -102,7 +102,7 @@ namespace Utils.Data
 
             // Only receiver, machine, issuer and text are compared; RtfFormating and MessageSent
             // never affect equality.
-            return ((bReceiver == true) && (bRecSys != false) && (bIssuer != false) ? bMessage : false);
+            return bReceiver && bRecSys && bIssuer && bMessage;
         }
 
         public override int GetHashCode()
